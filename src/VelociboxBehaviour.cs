@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// A MonoBehaviour with no members.
+/// </summary>
+public class VelociboxBehaviour : MonoBehaviour
+{
+	
+}
