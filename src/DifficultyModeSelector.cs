@@ -36,7 +36,7 @@ public class DifficultyModeSelector : MonoBehaviour
             superUnlocked = true;
         }
         
-        if(PlayerPrefs.GetInt("UltraUnlocked") == 1)
+        if(PlayerPrefs.GetInt("GameWon") == 1)
         {
             ultraUnlocked = true;
         }
