@@ -609,7 +609,7 @@ public static class Scene
 
 	/// <summary>
 	/// Three sets 60 apart, the last calling the next pattern. Each set has a pickup on the ground's middle, a bad block
-	/// across the ceiling and one of the two walls bad.
+	/// across the ceiling and one in the middle of either wall.
 	/// </summary>
 	static Transform Pattern(string name, Vector2 half)
 	{
@@ -635,8 +635,8 @@ public static class Scene
 			};
 			randomizer.blocks = new[]
 			{
-				Block("BadBlock", set.transform, new Vector3(-half.x + 1f, 0f, 0f), new Vector3(2f, 2f * half.y, 2f)),
-				Block("BadBlock", set.transform, new Vector3(half.x - 1f, 0f, 0f), new Vector3(2f, 2f * half.y, 2f))
+				Block("BadBlock", set.transform, new Vector3(-half.x + 1f, 0f, 0f), new Vector3(2f, 6f, 2f)),
+				Block("BadBlock", set.transform, new Vector3(half.x - 1f, 0f, 0f), new Vector3(2f, 6f, 2f))
 			};
 		}
 		return pattern.transform;

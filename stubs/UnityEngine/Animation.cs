@@ -148,7 +148,7 @@ namespace UnityEngine
             {
                 gameObject.SendMessage(due[fired++].functionName);
             }
-            if (playing == current && time >= current.length)
+            if (playing == current && time + 1e-4f >= current.length)
             {
                 playing = null;
             }
