@@ -191,7 +191,8 @@ public class LeaderboardManager : MonoBehaviour
 				leaderboardNodes[i].SetNode (-1, string.Empty, string.Empty);
 			}
 		}
-		if (uiPanel.alpha == 0f)
+		// A page that arrives while the loading fade-out still runs turns it back.
+		if (uiPanel.alpha != 1f)
 		{
 			panelAlphaTween.PlayForward();
 		}

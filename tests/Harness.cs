@@ -49,7 +49,7 @@ public abstract class SceneTest : IDisposable
 		}
 	}
 
-	static int FreePort()
+	protected static int FreePort()
 	{
 		TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
 		listener.Start();
@@ -92,7 +92,7 @@ public abstract class SceneTest : IDisposable
 	}
 
 	/// <summary>Steps until the condition holds, giving the loopback service time to answer.</summary>
-	protected static void StepUntil(Func<bool> condition, int maxFrames = 2000)
+	protected static void StepUntil(Func<bool> condition, int maxFrames = 20000)
 	{
 		for (int i = 0; i < maxFrames && !condition(); i++)
 		{

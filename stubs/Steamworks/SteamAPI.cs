@@ -91,6 +91,8 @@ namespace Steamworks
 
         internal static void Dispatch(T data)
         {
+            // A destroyed object's listener is gone with it.
+            listeners.RemoveAll(c => c.handler.Target is UnityEngine.Object owner && !owner);
             foreach (Callback<T> callback in listeners.ToArray())
             {
                 callback.handler(data);

@@ -28,12 +28,13 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// A key is down in the frame it arrives in and counts as held for about half a second after: a terminal reports
-    /// no key-up. The virtual buttons and axes are a gamepad's, and there is none.
+    /// A key is down in the frame it arrives in and counts as held for about a quarter second after: a terminal reports
+    /// no key-up, and its auto-repeat keeps a held key held. A tap stays shorter than the leaderboard's 0.3 s before it
+    /// scrolls on by itself. The virtual buttons and axes are a gamepad's, and there is none.
     /// </summary>
     public static class Input
     {
-        private const int HeldFrames = 30;
+        private const int HeldFrames = 16;
         private static readonly Queue<(KeyCode[] keys, char ch)> queue = new Queue<(KeyCode[], char)>();
         private static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
         private static readonly Dictionary<KeyCode, int> heldUntil = new Dictionary<KeyCode, int>();
