@@ -297,8 +297,9 @@ public static class Scene
 		Feedback(scoreFeedback.gameObject, out scoreFeedback.tweenAlpha, out scoreFeedback.tweenScale);
 		MultiplierFeedback multiplierFeedback = Go("MultiplierFeedback", gameHud.transform).AddComponent<MultiplierFeedback>();
 		Feedback(multiplierFeedback.gameObject, out multiplierFeedback.tweenAlpha, out multiplierFeedback.tweenScale);
-		hud.AddComponent<MaxFeedbackController>().maxFeedbackSprite = Go("MaxFeedback", gameHud.transform, false);
-		hud.GetComponent<MaxFeedbackController>().maxFeedbackSprite.AddComponent<UISprite>();
+		GameObject maxFeedback = Go("MaxFeedback", gameHud.transform, false);
+		maxFeedback.AddComponent<UISprite>();
+		hud.AddComponent<MaxFeedbackController>().maxFeedbackSprite = maxFeedback;
 		GameObject prompt = Go("AchievementPrompt", gameHud.transform);
 		AchievementPromptManager promptManager = prompt.AddComponent<AchievementPromptManager>();
 		promptManager.promptAnimator = prompt.AddComponent<Animation>();

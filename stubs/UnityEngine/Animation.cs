@@ -42,7 +42,8 @@ namespace UnityEngine
     public class AnimationClip : Object
     {
         public float length = 1f;
-        private readonly List<AnimationEvent> _events = new List<AnimationEvent>();
+        /// <summary>In time order; events at the same time keep the order they were added in.</summary>
+        internal readonly List<AnimationEvent> events = new List<AnimationEvent>();
         private readonly List<(string path, AnimationCurve curve)> activeCurves = new List<(string, AnimationCurve)>();
 
         /// <summary>Only the active state of an object (GameObject, "m_IsActive") is animated: nothing is drawn.</summary>
@@ -67,14 +68,10 @@ namespace UnityEngine
             }
         }
 
-        public AnimationEvent[] events
-        {
-            get { return _events.ToArray(); }
-        }
-
         public void AddEvent(AnimationEvent evt)
         {
-            _events.Add(evt);
+            int index = events.FindIndex(e => e.time > evt.time);
+            events.Insert(index < 0 ? events.Count : index, evt);
         }
     }
 
@@ -142,9 +139,9 @@ namespace UnityEngine
             }
             AnimationClip current = playing;
             time += Time.deltaTime;
-            AnimationEvent[] due = current.events.OrderBy(e => e.time).ToArray();
+            List<AnimationEvent> due = current.events;
             current.Sample(gameObject, time);
-            while (playing == current && fired < due.Length && due[fired].time <= time + 1e-4f)
+            while (playing == current && fired < due.Count && due[fired].time <= time + 1e-4f)
             {
                 gameObject.SendMessage(due[fired++].functionName);
             }

@@ -212,11 +212,7 @@ namespace UnityEngine
             try
             {
                 object[] args = method.GetParameters().Length == 0 ? null : new[] { argument };
-                object result = method.Invoke(target, args);
-                if (result is IEnumerator routine && target is MonoBehaviour mb && name == "Start")
-                {
-                    StartCoroutine(mb, null, routine);
-                }
+                method.Invoke(target, args);
             }
             catch (TargetInvocationException e)
             {
