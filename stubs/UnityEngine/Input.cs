@@ -173,6 +173,7 @@ namespace UnityEngine
                     case ConsoleKey.Escape: key = KeyCode.Escape; break;
                     case ConsoleKey.Enter: key = KeyCode.Return; break;
                     case ConsoleKey.Backspace: key = KeyCode.Backspace; break;
+                    case ConsoleKey.Tab: key = KeyCode.Tab; break;
                 }
                 if (info.Key >= ConsoleKey.F1 && info.Key <= ConsoleKey.F12)
                 {
