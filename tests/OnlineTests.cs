@@ -149,9 +149,10 @@ public class OnlineTests : SceneTest
 			SteamLeaderboard_t board = default(SteamLeaderboard_t);
 			CallResult<LeaderboardFindResult_t> found = CallResult<LeaderboardFindResult_t>.Create((result, failure) => board = result.m_hSteamLeaderboard);
 			found.Set(SteamUserStats.FindLeaderboard("Velocibox Highscores Leaderboard"));
+			// A call result comes back some frames later, as over a network.
+			Step(10);
 			SteamAPI.RunCallbacks();
 			SteamUserStats.UploadLeaderboardScore(board, ELeaderboardUploadScoreMethod.k_ELeaderboardUploadScoreMethodKeepBest, basicScore, null, 0);
-			SteamAPI.RunCallbacks();
 		}
 		SteamAPI.Shutdown();
 	}
@@ -213,15 +214,17 @@ public class OnlineTests : SceneTest
 		Assert.Equal("ALICE", board.leaderboardNodes[4].nameLabel.text);
 		Assert.Equal("00000022", board.leaderboardNodes[0].rankingLabel.text);
 
+		// Each switch and page ends with the board shown and the loading overlay hidden.
+		System.Func<bool> shown = () => Visible(board.uiPanel) && LoadingManager.Instance.uiPanel.alpha == 0f;
 		Press(KeyCode.UpArrow);
-		StepUntil(() => Visible(board.uiPanel));
+		StepUntil(shown, 300);
 		Assert.Equal("00000011", board.leaderboardNodes[0].rankingLabel.text);
 		Press(KeyCode.RightArrow);
-		StepUntil(() => Visible(board.uiPanel));
+		StepUntil(shown, 300);
 		Assert.Equal("VELOCIBOX | FRIENDS", board.leaderboardTitle.text);
 		Assert.Equal("00000001", board.leaderboardNodes[0].rankingLabel.text);
 		Press(KeyCode.DownArrow);
-		StepUntil(() => Visible(board.uiPanel));
+		StepUntil(shown, 300);
 		Assert.Equal("00000011", board.leaderboardNodes[0].rankingLabel.text);
 		Press(KeyCode.Return);
 		StepUntil(() => board.uiPanel.alpha == 0f);

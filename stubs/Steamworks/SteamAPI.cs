@@ -15,7 +15,10 @@ namespace Steamworks
 
         internal static bool IsRunning;
 
-        private static List<Action> posted = new List<Action>();
+        /// <summary>Frames a call result takes to come back, as over a network: about 0.1 s.</summary>
+        private const int CallResultFrames = 6;
+
+        private static List<(int due, Action deliver)> posted = new List<(int, Action)>();
         private static ulong lastCall;
 
         public static bool Init()
@@ -36,10 +39,10 @@ namespace Steamworks
             {
                 return;
             }
-            // What the handlers post now arrives on the next call.
-            List<Action> due = posted;
-            posted = new List<Action>();
-            foreach (Action deliver in due)
+            // What the handlers post now arrives on the next call, a call result once its frames have passed.
+            List<(int due, Action deliver)> due = posted.FindAll(p => p.due <= Engine.frameCount);
+            posted.RemoveAll(p => p.due <= Engine.frameCount);
+            foreach ((int _, Action deliver) in due)
             {
                 if (!IsRunning)
                 {
@@ -62,13 +65,13 @@ namespace Steamworks
 
         internal static void PostCallback<T>(T data) where T : struct
         {
-            posted.Add(() => Callback<T>.Dispatch(data));
+            posted.Add((0, () => Callback<T>.Dispatch(data)));
         }
 
         internal static SteamAPICall_t PostCallResult<T>(T data) where T : struct
         {
             SteamAPICall_t call = new SteamAPICall_t(++lastCall);
-            posted.Add(() => CallResult<T>.Dispatch(call, data));
+            posted.Add((Engine.frameCount + CallResultFrames, () => CallResult<T>.Dispatch(call, data)));
             return call;
         }
     }
