@@ -165,7 +165,7 @@ public class OnlineTests : SceneTest
 		Build(steam: true, persona: "Alice");
 		StepUntil(() => Find<MainTitleManager>().mainTitleRoot.activeSelf);
 
-		Assert.Equal("Alice", Find<SignInSteamManager>().confirmedNameLabel.text);
+		Assert.Contains("ConfirmedName: Alice", lines);
 		Assert.Equal("Alice", GameManager.playerName);
 		Assert.Null(Find<SignInManager>());
 		Assert.False(DifficultyModeSelector.superUnlocked);

@@ -192,7 +192,7 @@ public static class Scene
 
 		GameObject steamSignIn = Go("SteamSignIn");
 		SignInSteamManager steamSignInManager = steamSignIn.AddComponent<SignInSteamManager>();
-		steamSignInManager.uiPanel = Panel(steamSignIn, 0f, out steamSignInManager.tweenAlpha);
+		steamSignInManager.uiPanel = Panel(steamSignIn, 1f, out steamSignInManager.tweenAlpha);
 		steamSignInManager.innerElementsGroup = Go("Inner", steamSignIn.transform);
 		steamSignInManager.uiInput = steamSignInManager.innerElementsGroup.AddComponent<UIInput>();
 		steamSignInManager.uiInput.value = "PLAYER";
