@@ -122,8 +122,7 @@ public class BlockPatternManager : MonoBehaviour {
 		} else {
 			randomizedBlockPatternIndex = 1;
 		}
-		// A list holding one pattern would loop forever here once that pattern was last used.
-		while(randomizedBlockPatternIndex == lastBlockPatternIndex){ // Prevent a same block pattern being called twice consecutively
+		while(randomizedBlockPatternIndex == lastBlockPatternIndex && _poolList.blockPatterns.Length > 1){ // Prevent a same block pattern being called twice consecutively
 			randomizedBlockPatternIndex = Random.Range(0, _poolList.blockPatterns.Length);
 		}
 		lastBlockPatternIndex=randomizedBlockPatternIndex;

@@ -48,6 +48,8 @@ public class DifficultyColorManager : MonoBehaviour
    
     void Start()
     {
+        nextIndex1 = (currentIndex1 + 1) % colors.Length;
+        nextIndex2 = (currentIndex2 + 1) % colors2.Length;
         StartCoroutine("GenerateUltraColor1");
         StartCoroutine("GenerateUltraColor2");
     }

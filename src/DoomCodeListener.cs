@@ -57,7 +57,7 @@ public class DoomCodeListener : MonoBehaviour {
 				refreshTime = 0;
 				isRecording = false;
 			}
-			if (keyLog == "IDDQD")
+			if (keyLog.EndsWith("IDDQD"))
 			{
 				refreshTime = 0;
 				isRecording = false;

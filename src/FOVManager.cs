@@ -73,7 +73,7 @@ public class FOVManager : MonoBehaviour {
 		while(true){
 			fov = Mathf.Lerp (fov , 180f , Time.deltaTime * transitionSpeed);
 			levelCamera.fieldOfView = fov;
-			if(fov > 180f){
+			if(fov > (180f - 1f)){
 				fov = 180;
 				levelCamera.fieldOfView = fov;
 				StopCoroutine ("SlowWarp");

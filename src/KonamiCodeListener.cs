@@ -57,7 +57,7 @@ public class KonamiCodeListener : MonoBehaviour {
 				isRecording = false;
 			}
 			// Arrows are logged as U, D, L, R, so the code is compared as letters.
-			if (keyLog == "UUDDLRLRBA")
+			if (keyLog.EndsWith("UUDDLRLRBA"))
 			{
 				refreshTime = 0;
 				isRecording = false;

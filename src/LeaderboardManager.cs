@@ -240,7 +240,7 @@ public class LeaderboardManager : MonoBehaviour
 				}
 				else
 				{
-					if (Input.GetKey (KeyCode.UpArrow) || Input.GetButtonDown("Flip"))
+					if (Input.GetKey (KeyCode.UpArrow) || Input.GetButton("Flip"))
 					{
 						// This wait pauses the whole loop, including the confirm check below.
 						yield return new WaitForSeconds(scrollDelay);
@@ -248,7 +248,7 @@ public class LeaderboardManager : MonoBehaviour
 						scrollDelay -= 0.1f;
 						scrollDelay = Mathf.Clamp(scrollDelay, 0.1f, 1f);
 					}
-					else if (Input.GetKey (KeyCode.DownArrow) || Input.GetButtonDown("Alternate Flip"))
+					else if (Input.GetKey (KeyCode.DownArrow) || Input.GetButton("Alternate Flip"))
 					{
 						yield return new WaitForSeconds(scrollDelay);
 						ScrollDownLeaderboard();
@@ -307,7 +307,7 @@ public class LeaderboardManager : MonoBehaviour
 			string range = ScoreoidManager.bottomRange + "," + ScoreoidManager.topRange; 
 			ScoreoidManager.Instance.GetRankingLeaderboard (range);
 		}
-		else if (playerIndex != (jNode.Count - 10))
+		else if (playerIndex < (jNode.Count - 10))
 		{
 			playerIndex ++;
 			MasterAudio.PlaySoundAndForget ("NavigationDown");

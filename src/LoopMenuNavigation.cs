@@ -14,8 +14,8 @@ public class LoopMenuNavigation : MonoBehaviour
     public UILabel                  selectionLabel;
     /// <summary>
     /// Starts high so that decrementing from the first entry stays non-negative and the modulo
-    /// still wraps; with 4 selections, 1000 % 4 = 0 and one step up gives 999 % 4 = 3. After about
-    /// 1000 net up-presses the index goes negative and the modulo yields a negative index.
+    /// still wraps; with 4 selections, 1000 % 4 = 0 and one step up gives 3. A step up keeps it
+    /// within 0 to the count less one, so it never goes negative.
     /// </summary>
     public int                      selectionID = 1000;
     private int                     initSelectionID;
@@ -130,7 +130,7 @@ public class LoopMenuNavigation : MonoBehaviour
                Input.GetButtonDown("Flip") ||
                GamePadAnalogToDigital.verticalAxisInputValue > 0.1f)
             {
-                selectionID--;
+                selectionID = (selectionID + selections.Length - 1) % selections.Length;
 
                 MasterAudio.PlaySoundAndForget("NavigationUp");
             }

@@ -29,8 +29,8 @@ public class MenuNavigation : MonoBehaviour
     float                       OffsetY = 5;
     /// <summary>
     /// Starts high so that decrementing from the first entry stays non-negative and the modulo
-    /// still wraps; with 3 entries, 1000 % 3 = 1, so the second entry is highlighted first. After
-    /// about 1000 net up-presses the index goes negative and the modulo yields a negative index.
+    /// still wraps; with 3 entries, 1000 % 3 = 1, so the second entry is highlighted first. A step
+    /// up keeps it within 0 to the count less one, so it never goes negative.
     /// </summary>
     public int                  selectionID = 1000;
     private int                 initSelectionID;
@@ -178,7 +178,7 @@ public class MenuNavigation : MonoBehaviour
                Input.GetButtonDown("Flip") ||
                GamePadAnalogToDigital.verticalAxisInputValue > 0.1f)
             {
-                selectionID--;
+                selectionID = (selectionID + selections.Length - 1) % selections.Length;
                 
                 MasterAudio.PlaySoundAndForget("NavigationUp");
             }

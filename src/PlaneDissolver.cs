@@ -24,6 +24,7 @@ public class PlaneDissolver : MonoBehaviour {
 		float cutOffValue = 1;
 		while(cutOffValue != 0){
 			cutOffValue = Mathf.Lerp(cutOffValue , 0 , Time.deltaTime * 2);
+			if(cutOffValue < 0.01f) cutOffValue = 0;
 
 			switch (_plane) {
 			case VelociboxPlane.ground :
@@ -47,6 +48,7 @@ public class PlaneDissolver : MonoBehaviour {
 		float cutOffValue = 1;
 		while(cutOffValue != 0){
 			cutOffValue = Mathf.Lerp(cutOffValue , 0 , Time.deltaTime * 2);
+			if(cutOffValue < 0.01f) cutOffValue = 0;
 			groundPlaneRenderer.material.SetFloat("_Cutoff", cutOffValue);
 			ceilingPlaneRenderer.material.SetFloat("_Cutoff", cutOffValue);
 			leftPlaneRenderer.material.SetFloat("_Cutoff", cutOffValue);
@@ -59,6 +61,7 @@ public class PlaneDissolver : MonoBehaviour {
 		float cutOffValue = 0f;
 		while(cutOffValue != 1){
 			cutOffValue = Mathf.Lerp(cutOffValue , 1 , Time.deltaTime * 1.5f);
+			if(cutOffValue > 0.99f) cutOffValue = 1;
 			groundPlaneRenderer.material.SetFloat("_Cutoff", cutOffValue);
 			ceilingPlaneRenderer.material.SetFloat("_Cutoff", cutOffValue);
 			leftPlaneRenderer.material.SetFloat("_Cutoff", cutOffValue);

@@ -309,28 +309,27 @@ public class PlayerMovementModel : MonoBehaviour
 
     /// <summary>
     /// This runs in LateUpdate, after the coroutines have moved the cube. It pulls any overshoot
-    /// back to 1 unit inside both the lateral bound and the surface, but it leaves velocity
-    /// unchanged.
+    /// back to 1 unit inside both the lateral bound and the surface, and velocity with it.
     /// </summary>
     private void SideToSideConstraints()
     {
         switch (GameManager.currentPlane)
         {
             case VelociboxPlane.ground:
-                if(_transform.position.x < -LevelManager.levelConstraints.x) { _transform.position = new Vector3(-LevelManager.levelConstraints.x + 1, -LevelManager.levelConstraints.y + 1, 0); }
-                if (_transform.position.x > LevelManager.levelConstraints.x) { _transform.position = new Vector3(LevelManager.levelConstraints.x - 1, -LevelManager.levelConstraints.y + 1, 0); }
+                if(_transform.position.x < -LevelManager.levelConstraints.x) { _transform.position = velocity = new Vector3(-LevelManager.levelConstraints.x + 1, -LevelManager.levelConstraints.y + 1, 0); }
+                if (_transform.position.x > LevelManager.levelConstraints.x) { _transform.position = velocity = new Vector3(LevelManager.levelConstraints.x - 1, -LevelManager.levelConstraints.y + 1, 0); }
                 break;
             case VelociboxPlane.ceiling:
-                if(_transform.position.x < -LevelManager.levelConstraints.x) { _transform.position = new Vector3(-LevelManager.levelConstraints.x + 1, LevelManager.levelConstraints.y - 1, 0); }
-                if (_transform.position.x > LevelManager.levelConstraints.x) { _transform.position = new Vector3(LevelManager.levelConstraints.x - 1, LevelManager.levelConstraints.y - 1, 0); }
+                if(_transform.position.x < -LevelManager.levelConstraints.x) { _transform.position = velocity = new Vector3(-LevelManager.levelConstraints.x + 1, LevelManager.levelConstraints.y - 1, 0); }
+                if (_transform.position.x > LevelManager.levelConstraints.x) { _transform.position = velocity = new Vector3(LevelManager.levelConstraints.x - 1, LevelManager.levelConstraints.y - 1, 0); }
                 break;
             case VelociboxPlane.left:
-                if(_transform.position.y < -LevelManager.levelConstraints.y) { _transform.position = new Vector3(-LevelManager.levelConstraints.x + 1, -LevelManager.levelConstraints.y + 1, 0); }
-                if (_transform.position.y > LevelManager.levelConstraints.y) { _transform.position = new Vector3(-LevelManager.levelConstraints.x + 1, LevelManager.levelConstraints.y - 1, 0); }
+                if(_transform.position.y < -LevelManager.levelConstraints.y) { _transform.position = velocity = new Vector3(-LevelManager.levelConstraints.x + 1, -LevelManager.levelConstraints.y + 1, 0); }
+                if (_transform.position.y > LevelManager.levelConstraints.y) { _transform.position = velocity = new Vector3(-LevelManager.levelConstraints.x + 1, LevelManager.levelConstraints.y - 1, 0); }
                 break;
             case VelociboxPlane.right:
-                if(_transform.position.y < -LevelManager.levelConstraints.y) { _transform.position = new Vector3(LevelManager.levelConstraints.x - 1,-LevelManager.levelConstraints.y + 1, 0); }
-                if (_transform.position.y > LevelManager.levelConstraints.y) { _transform.position = new Vector3(LevelManager.levelConstraints.x - 1, LevelManager.levelConstraints.y - 1, 0); }
+                if(_transform.position.y < -LevelManager.levelConstraints.y) { _transform.position = velocity = new Vector3(LevelManager.levelConstraints.x - 1,-LevelManager.levelConstraints.y + 1, 0); }
+                if (_transform.position.y > LevelManager.levelConstraints.y) { _transform.position = velocity = new Vector3(LevelManager.levelConstraints.x - 1, LevelManager.levelConstraints.y - 1, 0); }
                 break;
         }
     }

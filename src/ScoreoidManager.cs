@@ -52,7 +52,7 @@ public class ScoreoidManager : MonoBehaviour
 		
 		jNode = JSON.Parse(Crypto.Decrypt(www.text));
 		
-		if(jNode != null)
+		if(jNode != null && !string.IsNullOrEmpty(jNode[0]["Player"]["rank"]))
 		{
 			string playerRank = jNode[0]["Player"]["rank"];
 			string playerScore = jNode[0]["Player"]["best_score"];

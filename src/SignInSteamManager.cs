@@ -11,15 +11,15 @@ public class SignInSteamManager : MonoBehaviour
 
 	private bool signInSubmitted = false;
 
-	private static SignInManager _instance;
+	private static SignInSteamManager _instance;
 	
-	public static SignInManager Instance
+	public static SignInSteamManager Instance
 	{
 		get
 		{
 			if(_instance == null)
 			{
-				_instance =  FindObjectOfType(typeof(SignInManager)) as SignInManager;
+				_instance =  FindObjectOfType(typeof(SignInSteamManager)) as SignInSteamManager;
 			}
 			
 			return _instance;

@@ -225,7 +225,7 @@ public class StatisticsManager : MonoBehaviour
 		System.TimeSpan t = System.TimeSpan.FromSeconds(s);
 
 		string formattedTime = string.Format("{0:D2}h:{1:D2}m:{2:D2}s", 
-		                                     t.Hours, 
+		                                     (int)t.TotalHours, 
 		                                     t.Minutes, 
 		                                     t.Seconds);
 		                                     

@@ -44,6 +44,7 @@ public class SteamLeaderboardManager : MonoBehaviour {
 	
 	private float scrollDelay = 0.3f;
 	private float keyDownTime;
+	private int uploadRetries;
 	
 	#region Properties
 	private static SteamLeaderboardManager _instance;
@@ -142,6 +143,11 @@ public class SteamLeaderboardManager : MonoBehaviour {
 		
 		Debugger.Instance.AddLog("[" + LeaderboardScoresDownloaded_t.k_iCallback + " - LeaderboardScoresDownloaded] - " + pCallback.m_hSteamLeaderboard + " -- " + pCallback.m_hSteamLeaderboardEntries + " -- " + pCallback.m_cEntryCount + " -- bIOFailure: " + bIOFailure);
 				
+		if (bIOFailure) {
+			HideThisPanel();
+			return;
+		}
+		
 		m_SteamLeaderboardEntries = pCallback.m_hSteamLeaderboardEntries;
 		
 		InitializeLeaderboard();
@@ -237,10 +243,13 @@ public class SteamLeaderboardManager : MonoBehaviour {
 		
 		Debugger.Instance.AddLog("Uploaded to leaderboards. Success: " + pCallback.m_bSuccess + ". Sent Score: " + pCallback.m_nScore + ". ScoreChange: " + pCallback.m_bScoreChanged);
 		
-		// m_bSuccess is zero on failure. The retry repeats the whole SaveScore, including the stat
-		// update, which only writes a higher score.
-		if (pCallback.m_bSuccess == 0 || bIOFailure) {
+		// m_bSuccess is zero on failure. Up to three retries repeat the whole SaveScore, including
+		// the stat update, which only writes a higher score.
+		if ((pCallback.m_bSuccess == 0 || bIOFailure) && uploadRetries++ < 3) {
 			SaveScore(scoreToSave, statToSave);
+		}
+		else {
+			uploadRetries = 0;
 		}
 	}
 

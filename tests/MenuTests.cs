@@ -59,6 +59,23 @@ public class MenuTests : SceneTest
 		StepUntil(() => Visible(Find<AchievementsManager>().uiPanel) && !Find<MainTitleManager>().mainTitleRoot.activeSelf);
 	}
 
+	// Job 4: a thousand Ups in a row still wrap, and the menu goes on listening.
+	[Fact]
+	public void TitleMenuWrapsAfterAThousandUps()
+	{
+		Build();
+		SignIn("alice");
+		for (int i = 0; i < 1002; i++)
+		{
+			Engine.Press(KeyCode.UpArrow);
+		}
+		Step(1010);
+		Press(KeyCode.DownArrow);
+		Press(KeyCode.DownArrow);
+
+		Assert.Equal("LEADERBOARD", Find<LoopMenuNavigation>().selectionLabel.text);
+	}
+
 	/// <summary>Moves the title's selection down to the entry at that index and confirms it.</summary>
 	void Choose(int entry)
 	{

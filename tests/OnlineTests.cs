@@ -107,6 +107,30 @@ public class OnlineTests : SceneTest
 		Assert.Equal(string.Empty, board.leaderboardNodes[3].rankingLabel.text);
 	}
 
+	// Job 12: a board shorter than ten rows does not scroll past its end; a player with no score closes it to the title.
+	[Fact]
+	public void AShortBoardStaysAndAPlayerWithNoScoreClosesIt()
+	{
+		Build();
+		SignIn("alice");
+		Seed(Others(3));
+		GameManager.playerName = "ALICE";
+		OpenLeaderboard();
+		LeaderboardManager board = Find<LeaderboardManager>();
+		StepUntil(() => Visible(board.uiPanel));
+		Step(2);
+		Press(KeyCode.DownArrow, 20);
+
+		Assert.Equal("00000004", board.leaderboardNodes[0].rankingLabel.text);
+		Assert.Equal("ALICE", board.leaderboardNodes[0].nameLabel.text);
+		Press(KeyCode.Escape);
+		StepUntil(() => board.uiPanel.alpha == 0f && Find<MainTitleManager>().mainTitleRoot.activeSelf);
+		GameManager.playerName = "NOBODY";
+		Step(70);
+		OpenLeaderboard();
+		StepUntil(() => lines.Contains("log: WWW Error: ") && lines.Last() == "Loading hidden" && Find<MainTitleManager>().mainTitleRoot.activeSelf);
+	}
+
 	// The 4-digit score and the 8-digit rank paddings.
 	[Fact]
 	public void ScoresPadToFourDigitsAndRanksToEight()

@@ -201,6 +201,23 @@ public class RunTests : SceneTest
 		Assert.Equal(menu.highlightColor, menu.selections[1].GetComponent<UILabel>().color);
 	}
 
+	// Jobs 6 and 8: the planes dissolve in at a run's start and out at its end, and each dissolve ends.
+	[Fact]
+	public void ThePlaneDissolvesEnd()
+	{
+		Build();
+		PlaneDissolver dissolver = Find<PlaneDissolver>();
+		foreach (System.Collections.IEnumerator dissolve in new[] { dissolver.DissolveInAll(), dissolver.DissolveOutAll(), dissolver.DissolveInByParts(VelociboxPlane.left) })
+		{
+			int frames = 0;
+			while (dissolve.MoveNext() && frames < 1000)
+			{
+				frames++;
+			}
+			Assert.InRange(frames, 1, 999);
+		}
+	}
+
 	// Job 10: Replay slams the cube and starts a new run; Menu returns to the title.
 	[Fact]
 	public void ReplayStartsANewRunAndMenuReturnsToTheTitle()
