@@ -8,18 +8,18 @@ public class MaterialSwapper : MonoBehaviour {
 	Renderer _renderer;
 
 	void OnEnable () {
-		MaterialDebugger.OnMaterialSwap += new MaterialDebugger.SwapMaterialHandler(SwapMaterial);
-		GameManager.OnMaterialSwap += new GameManager.LevelMaterialSwapHandler(SwapMaterial);
+		MaterialDebugger.OnMaterialSwap += SwapMaterial;
+		GameManager.OnMaterialSwap += SwapMaterial;
 	}
 
 	void OnDisable () {
-		MaterialDebugger.OnMaterialSwap -= new MaterialDebugger.SwapMaterialHandler(SwapMaterial);
-		GameManager.OnMaterialSwap -= new GameManager.LevelMaterialSwapHandler(SwapMaterial);
+		MaterialDebugger.OnMaterialSwap -= SwapMaterial;
+		GameManager.OnMaterialSwap -= SwapMaterial;
 	}
 
 	void OnDestroy() {
-		MaterialDebugger.OnMaterialSwap -= new MaterialDebugger.SwapMaterialHandler(SwapMaterial);
-		GameManager.OnMaterialSwap -= new GameManager.LevelMaterialSwapHandler(SwapMaterial);
+		MaterialDebugger.OnMaterialSwap -= SwapMaterial;
+		GameManager.OnMaterialSwap -= SwapMaterial;
 	}
 
 	void Start () {

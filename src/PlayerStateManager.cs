@@ -45,7 +45,7 @@ public class PlayerStateManager : MonoBehaviour
     {
         if (!inTutorial)
         {
-            MasterAudio.PlaySoundAndForget("Level 1", 1, null, 0);
+            MasterAudio.PlaySoundAndForget("Level 1");
         }
         _animator.Play("CubeSlam");
     }
@@ -103,12 +103,12 @@ public class PlayerStateManager : MonoBehaviour
     /// </summary>
     private void PlayChargeSFX()
     {
-        MasterAudio.PlaySoundAndForget("Charge", 1, null, 0);
+        MasterAudio.PlaySoundAndForget("Charge");
     }
 
     private void PlayCubeSlam()
     {
-        MasterAudio.PlaySoundAndForget("CubeSlam", 1, null, 0);
+        MasterAudio.PlaySoundAndForget("CubeSlam");
     }
 
 }

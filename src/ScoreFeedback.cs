@@ -6,15 +6,15 @@ public class ScoreFeedback : MonoBehaviour {
 	public TweenScale tweenScale;
 
 	void OnEnable () {
-	PlayerBlockInteractionModel.OnPickUp += new  PlayerBlockInteractionModel.PickUpHandler (StartFeedbackAnimation);
+	PlayerBlockInteractionModel.OnPickUp += StartFeedbackAnimation;
 	}
 
 	void OnDisable () {
-	PlayerBlockInteractionModel.OnPickUp -= new PlayerBlockInteractionModel.PickUpHandler (StartFeedbackAnimation);
+	PlayerBlockInteractionModel.OnPickUp -= StartFeedbackAnimation;
 		}
 
 	void OnDestroy() {
-		PlayerBlockInteractionModel.OnPickUp -= new PlayerBlockInteractionModel.PickUpHandler (StartFeedbackAnimation);
+		PlayerBlockInteractionModel.OnPickUp -= StartFeedbackAnimation;
 	}
 
 	void StartFeedbackAnimation () {

@@ -3,7 +3,7 @@ using UnityEngine;
 
 public static class MasterAudio
 {
-    public static void PlaySoundAndForget(string sType, float volumePercentage = 1f, float? pitch = null, float delaySoundTime = 0f)
+    public static void PlaySoundAndForget(string sType)
     {
         Engine.Print("sound: " + sType);
     }
