@@ -63,7 +63,7 @@ public class FollowCam : MonoBehaviour {
 
 	void Update () {
 		if(target){
-			TranlateCameraToFollowTarget();
+			TranslateCameraToFollowTarget();
 			RotateCameraBasedOnCurrentPlane();
 		} else {
 			camTranslationTransform.position = initPosition;
@@ -80,7 +80,7 @@ public class FollowCam : MonoBehaviour {
 	}
 
 	// translate position of main camera
-	void TranlateCameraToFollowTarget(){
+	void TranslateCameraToFollowTarget(){
 		// Lerp by deltaTime times speed eases toward the target, so larger speeds follow more
 		// tightly.
 		camTranslationTransform.position = Vector3.Lerp (camTranslationTransform.position, target.position + OffsetCamera(), Time.deltaTime * camTranslationFollowSpeed);

@@ -279,7 +279,7 @@ public class ScoreoidManager : MonoBehaviour
 
 	public void HandleCheaters()
 	{
-		// this will change any names that don't match their uperCase
+		// this will change any names that don't match their upper case
 		for(int i=0; i<jNode.Count; i++)
 		{
 			string playerName = jNode[i]["Player"]["username"];

@@ -177,7 +177,7 @@ public class SteamLeaderboardManager : MonoBehaviour {
 				break;
 		}
 				
-		LeaderboardEntry_t leaderboardEntry = new LeaderboardEntry_t();
+		LeaderboardEntry_t leaderboardEntry;
 		
 		// Always fills all ten nodes, so leaderboardNodes needs at least ten entries.
 		for (int i = 0; i < 10; i++) {
@@ -195,9 +195,9 @@ public class SteamLeaderboardManager : MonoBehaviour {
 			// When the local player is among these rows, the paging window is moved to their
 			// ten-rank page so scrolling continues from there.
 			if (SteamUser.GetSteamID() == leaderboardEntry.m_steamIDUser) {
-				int friendRank = leaderboardEntry.m_nGlobalRank;	
+				int playerRank = leaderboardEntry.m_nGlobalRank;	
 				
-				if (friendRank <= 10) {
+				if (playerRank <= 10) {
 					start = 1;
 					end = 10;					
 				}
@@ -205,7 +205,7 @@ public class SteamLeaderboardManager : MonoBehaviour {
 					// Rounds the rank down to the first rank of its page. Rank 37 gives 36, then
 					// "3" plus "1", so 31 to 40. Rank 40 also gives 31, and rank 41 gives 41 to
 					// 50.
-					string startString = (friendRank - 1).ToString();
+					string startString = (playerRank - 1).ToString();
 					startString = startString.Remove(startString.Length - 1);
 					startString += "1";
 					
