@@ -5,7 +5,7 @@ using Xunit;
 /// <summary>The sign-in and the title's menu and screens.</summary>
 public class MenuTests : SceneTest
 {
-	// Job 2: sign in without Steam.
+	// Sign in without Steam.
 	[Fact]
 	public void SignInRegistersTheNameWithTheScoreServiceAndShowsTheTitle()
 	{
@@ -23,7 +23,7 @@ public class MenuTests : SceneTest
 		Assert.Equal(0, ScoreoidManager.playerRetrievedScore);
 	}
 
-	// Job 2: an empty name or PLAYER is refused.
+	// An empty name or PLAYER is refused.
 	[Theory]
 	[InlineData("")]
 	[InlineData("PLAYER")]
@@ -40,7 +40,7 @@ public class MenuTests : SceneTest
 		Assert.DoesNotContain("sound: Confirm", lines);
 	}
 
-	// Job 4: Up and Down wrap through the entries; Return confirms the shown one.
+	// Up and Down wrap through the entries; Return confirms the shown one.
 	[Fact]
 	public void TitleMenuWrapsAndConfirmsTheShownEntry()
 	{
@@ -59,7 +59,7 @@ public class MenuTests : SceneTest
 		StepUntil(() => Visible(Find<AchievementsManager>().uiPanel) && !Find<MainTitleManager>().mainTitleRoot.activeSelf);
 	}
 
-	// Job 4: a thousand Ups in a row still wrap, and the menu goes on listening.
+	// A thousand Ups in a row still wrap, and the menu goes on listening.
 	[Fact]
 	public void TitleMenuWrapsAfterAThousandUps()
 	{
@@ -86,7 +86,7 @@ public class MenuTests : SceneTest
 		Press(KeyCode.Return);
 	}
 
-	// Job 14: nine tiles, the earned ones coloured, for the difficulty.
+	// Nine tiles, the earned ones coloured, for the difficulty.
 	[Fact]
 	public void AchievementsColourTheEarnedTilesOfTheDifficulty()
 	{
@@ -112,7 +112,7 @@ public class MenuTests : SceneTest
 		StepUntil(() => achievements.uiPanel.alpha == 0f && Find<MainTitleManager>().mainTitleRoot.activeSelf);
 	}
 
-	// Job 15: best score, top multiplier, sessions, cubes, total and average play time.
+	// Best score, top multiplier, sessions, cubes, total and average play time.
 	[Fact]
 	public void StatisticsShowTheKeptResults()
 	{
@@ -137,7 +137,7 @@ public class MenuTests : SceneTest
 		StepUntil(() => statistics.uiPanel.alpha == 0f);
 	}
 
-	// Job 15: no play time kept yet reads as zero.
+	// No play time kept yet reads as zero.
 	[Fact]
 	public void StatisticsWithoutPlayTimeShowZero()
 	{
@@ -151,7 +151,7 @@ public class MenuTests : SceneTest
 		Assert.Equal("0", statistics.highscoreLabel.text);
 	}
 
-	// Job 16: the check marks toggle and are stored; Back returns to the title.
+	// The check marks toggle and are stored; Back returns to the title.
 	[Fact]
 	public void SettingsToggleAndStoreTheChoicesAndGoBack()
 	{
@@ -193,7 +193,7 @@ public class MenuTests : SceneTest
 		return settings.menuNavigation.highlightColor;
 	}
 
-	// Job 16: Escape also leaves the settings.
+	// Escape also leaves the settings.
 	[Fact]
 	public void SettingsCloseOnEscape()
 	{
@@ -206,7 +206,7 @@ public class MenuTests : SceneTest
 		StepUntil(() => settings.uiPanel.alpha == 0f && Find<MainTitleManager>().mainTitleRoot.activeSelf);
 	}
 
-	// Job 17: the field-of-view key cycles 45, 80, 120, 170, 20.
+	// The field-of-view key cycles 45, 80, 120, 170, 20.
 	[Fact]
 	public void FieldOfViewKeyCyclesTheAngles()
 	{
@@ -220,7 +220,7 @@ public class MenuTests : SceneTest
 		}
 	}
 
-	// Job 18: credits show and close on Return; Quit ends the program.
+	// Credits show and close on Return; Quit ends the program.
 	[Fact]
 	public void CreditsShowAndCloseAndQuitEndsTheProgram()
 	{

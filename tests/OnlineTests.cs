@@ -6,7 +6,7 @@ using Xunit;
 /// <summary>The build check, the score service, Steam, the cheat codes and the debug log.</summary>
 public class OnlineTests : SceneTest
 {
-	// Job 1: the validation service refuses, or is not there; the label shows and the game quits 3 s later.
+	// The validation service refuses, or is not there; the label shows and the game quits 3 s later.
 	[Theory]
 	[InlineData(true)]
 	[InlineData(false)]
@@ -48,7 +48,7 @@ public class OnlineTests : SceneTest
 		Press(KeyCode.Return);
 	}
 
-	// Job 12: ten rows from the player's rank, the cheater removed, Down past the page fetches the next hundred.
+	// Ten rows from the player's rank, the cheater removed, Down past the page fetches the next hundred.
 	[Fact]
 	public void TheLeaderboardShowsThePlayersRankRemovesCheatersAndPages()
 	{
@@ -86,7 +86,7 @@ public class OnlineTests : SceneTest
 		StepUntil(() => ScoreoidManager.playerRankNumber == 96);
 	}
 
-	// Job 12: a rank past the first hundred fetches its own hundred, with the player's row first.
+	// A rank past the first hundred fetches its own hundred, with the player's row first.
 	[Fact]
 	public void ALowerRankFetchesItsOwnHundred()
 	{
@@ -107,7 +107,7 @@ public class OnlineTests : SceneTest
 		Assert.Equal(string.Empty, board.leaderboardNodes[3].rankingLabel.text);
 	}
 
-	// Job 12: a board shorter than ten rows does not scroll past its end; a player with no score closes it to the title.
+	// A board shorter than ten rows does not scroll past its end; a player with no score closes it to the title.
 	[Fact]
 	public void AShortBoardStaysAndAPlayerWithNoScoreClosesIt()
 	{
@@ -181,7 +181,7 @@ public class OnlineTests : SceneTest
 		SteamAPI.Shutdown();
 	}
 
-	// Job 3: with Steam, the persona name shows without typing; 3 s after the stats, a stored Achievement9 unlocks super.
+	// With Steam, the persona name shows without typing; 3 s after the stats, a stored Achievement9 unlocks super.
 	[Fact]
 	public void SteamSignInShowsThePersonaAndUnlocksSuperFromTheStats()
 	{
@@ -263,7 +263,7 @@ public class OnlineTests : SceneTest
 		}
 	}
 
-	// Job 21: the Konami code switches the retro effects; IDDQD unlocks super.
+	// The Konami code switches the retro effects; IDDQD unlocks super.
 	[Fact]
 	public void CheatCodesSwitchRetroAndUnlockSuper()
 	{
@@ -287,7 +287,7 @@ public class OnlineTests : SceneTest
 		Assert.Contains("sound: Secret", lines);
 	}
 
-	// Job 21: a code's keys must come less than a second apart and without another key between them.
+	// A code's keys must come less than a second apart and without another key between them.
 	[Fact]
 	public void CheatCodesNeedTheirKeysInARow()
 	{
@@ -305,7 +305,7 @@ public class OnlineTests : SceneTest
 		Assert.True(DifficultyModeSelector.superUnlocked);
 	}
 
-	// Job 21: RESETALL resets the Steam stats and achievements.
+	// RESETALL resets the Steam stats and achievements.
 	[Fact]
 	public void ResetAllClearsTheSteamStats()
 	{
@@ -323,7 +323,7 @@ public class OnlineTests : SceneTest
 		Assert.False(achieved);
 	}
 
-	// Job 23: with --debug, Home switches logging on and off, Backspace clears, keypad 8 and 7 clear and reset.
+	// With --debug, Home switches logging on and off, Backspace clears, keypad 8 and 7 clear and reset.
 	[Fact]
 	public void TheDebugLogSwitchesOnAndClears()
 	{
@@ -344,7 +344,7 @@ public class OnlineTests : SceneTest
 		Assert.Equal(string.Empty, log.text);
 	}
 
-	// Job 23: without --debug, Home does nothing.
+	// Without --debug, Home does nothing.
 	[Fact]
 	public void WithoutDebugHomeDoesNothing()
 	{
@@ -354,7 +354,7 @@ public class OnlineTests : SceneTest
 		Assert.Equal(string.Empty, Find<Debugger>().debugLabel.text);
 	}
 
-	// Job 24: quitting shuts Steam down only if it was started.
+	// Quitting shuts Steam down only if it was started.
 	[Theory]
 	[InlineData(true)]
 	[InlineData(false)]

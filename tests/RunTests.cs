@@ -26,7 +26,7 @@ public class RunTests : SceneTest
 		GameManager.multiplierMeter = MultiplierMeter.NextRequiredMeter(multiplier) - 0.5f;
 	}
 
-	// Job 5: the first time, basic mode and the tutorial, then the run; TutorialPlayed is stored.
+	// The first time, basic mode and the tutorial, then the run; TutorialPlayed is stored.
 	[Fact]
 	public void FirstPlayRunsTheTutorialThenTheRun()
 	{
@@ -52,7 +52,7 @@ public class RunTests : SceneTest
 		Assert.DoesNotContain("sound: Level 1", lines);
 	}
 
-	// Job 5: later, the instructions; Return slams the cube and starts the run with the score to beat.
+	// Later, the instructions; Return slams the cube and starts the run with the score to beat.
 	[Fact]
 	public void LaterPlaysShowTheInstructionsAndTheScoreToBeat()
 	{
@@ -68,7 +68,7 @@ public class RunTests : SceneTest
 		Assert.Equal(0, GameManager.score);
 	}
 
-	// Job 6: moves, flips, corner turns, patterns for the multiplier, the score counting up.
+	// Moves, flips, corner turns, patterns for the multiplier, the score counting up.
 	[Fact]
 	public void ARunMovesFlipsTurnsCornersAndCounts()
 	{
@@ -96,7 +96,7 @@ public class RunTests : SceneTest
 		Assert.True(GameManager.score > 0);
 	}
 
-	// Job 7: pickups fill the meter and the chain; a full meter raises the multiplier; at 9 the max feedback.
+	// Pickups fill the meter and the chain; a full meter raises the multiplier; at 9 the max feedback.
 	[Fact]
 	public void PickupsRaiseTheMultiplierWithItsPromptColoursAndMaterials()
 	{
@@ -119,7 +119,7 @@ public class RunTests : SceneTest
 		Assert.True(Find<PlayerStateManager>().playerController.enabled);
 	}
 
-	// Job 7: the chain ends when the meter runs empty.
+	// The chain ends when the meter runs empty.
 	[Fact]
 	public void TheChainEndsWhenTheMeterRunsEmpty()
 	{
@@ -163,7 +163,7 @@ public class RunTests : SceneTest
 		StepUntil(() => ScoreoidManager.playerRetrievedScore == score);
 	}
 
-	// Job 8: Left and Right swap the two pages of the game-over screen.
+	// Left and Right swap the two pages of the game-over screen.
 	[Fact]
 	public void GameOverPagesSwapWithLeftAndRight()
 	{
@@ -182,7 +182,7 @@ public class RunTests : SceneTest
 		StepUntil(() => System.Math.Abs(GameOver.contentRoot.localPosition.x + 1620f) < 0.01f);
 	}
 
-	// Job 8: no new best shows no banner and no effect, and the menu still opens.
+	// No new best shows no banner and no effect, and the menu still opens.
 	[Fact]
 	public void NoNewBestShowsNoBannerAndStillOpensTheMenu()
 	{
@@ -218,7 +218,7 @@ public class RunTests : SceneTest
 		}
 	}
 
-	// Job 10: Replay slams the cube and starts a new run; Menu returns to the title.
+	// Replay slams the cube and starts a new run; Menu returns to the title.
 	[Fact]
 	public void ReplayStartsANewRunAndMenuReturnsToTheTitle()
 	{
@@ -240,7 +240,7 @@ public class RunTests : SceneTest
 		StepUntil(() => Find<MainTitleManager>().mainTitleRoot.activeSelf && !GameOver.gameOverPanel.gameObject.activeSelf);
 	}
 
-	// Job 11: Escape freezes the run and shows the pause panel; again resumes.
+	// Escape freezes the run and shows the pause panel; again resumes.
 	[Fact]
 	public void EscapePausesAndResumesTheRun()
 	{
@@ -266,7 +266,7 @@ public class RunTests : SceneTest
 		Assert.True(pattern.position.z < z);
 	}
 
-	// Job 19: once unlocked, Left and Right switch the modes with a flash, a sound and the mode's colours.
+	// Once unlocked, Left and Right switch the modes with a flash, a sound and the mode's colours.
 	[Fact]
 	public void DifficultyModesCycleOnceUnlocked()
 	{
@@ -294,7 +294,7 @@ public class RunTests : SceneTest
 		Assert.Equal(Difficulty.basic, GameManager.Instance.difficulty);
 	}
 
-	// Job 19: a run in ultra shows the ultra planes, in the generated colours.
+	// A run in ultra shows the ultra planes, in the generated colours.
 	[Fact]
 	public void AnUltraRunShowsTheUltraPlanes()
 	{
@@ -311,7 +311,7 @@ public class RunTests : SceneTest
 		Assert.Contains(Find<BlockPatternManager>().blockPatternSpawnPoint1.GetChild(0).name, Find<BlockPatternManager>().ultraPoolList[0].blockPatterns.Select(p => p.name));
 	}
 
-	// Job 20: multiplier 9 in basic plays the super-unlock sequence, unlocks super and ends in game over.
+	// Multiplier 9 in basic plays the super-unlock sequence, unlocks super and ends in game over.
 	[Fact]
 	public void NineInBasicUnlocksSuper()
 	{
@@ -334,7 +334,7 @@ public class RunTests : SceneTest
 		Assert.True(DifficultyModeSelector.superUnlocked);
 	}
 
-	// Job 20: multiplier 9 in super plays the congratulations, records the win and unlocks ultra.
+	// Multiplier 9 in super plays the congratulations, records the win and unlocks ultra.
 	[Fact]
 	public void NineInSuperWinsTheGameAndUnlocksUltra()
 	{
@@ -359,7 +359,7 @@ public class RunTests : SceneTest
 		Assert.True(DifficultyModeSelector.ultraUnlocked);
 	}
 
-	// Job 22: the demo ends a run at multiplier 4 with its score; Return replays. The trial check is in force.
+	// The demo ends a run at multiplier 4 with its score; Return replays. The trial check is in force.
 	[Fact]
 	public void TheDemoEndsARunAtFourAndReplaysOnReturn()
 	{
